@@ -3,9 +3,10 @@ using UnityEngine;
 public class PointSystem : MonoBehaviour {
 
 	/// <summary>
-	/// Starts at 15, but ResetPoints sets it to zero, not back to 15.
+	/// Starts at 0, so the tutorial's practice reply alone decides its total; ResetPoints sets it
+	/// back to zero before the first mail.
 	/// </summary>
-	public float Points = 15;
+	public float Points = 0;
 
 	// Use this for initialization
 	void Start () {
