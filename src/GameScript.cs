@@ -98,7 +98,6 @@ public class GameScript : MonoBehaviour {
 		if(m_elapsedTime >= m_timeLimit)
 		{
 			NextRound();
-			ResetSignal();
 		}
 	}
 
