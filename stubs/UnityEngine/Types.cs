@@ -22,7 +22,7 @@ namespace UnityEngine
         static readonly System.Random random = new System.Random();
 
         /// <summary>From min up to max, max excluded.</summary>
-        public static int Range(int min, int max) => min < max ? random.Next(min, max) : min;
+        public static int Range(int min, int max) => random.Next(min, max);
     }
 
     public struct Vector2
