@@ -45,13 +45,13 @@ namespace UnityEngine
             Input.key = key;
             Input.click = click;
             inFrame = true;
-            foreach (var b in Running())
-                if (!b.started && Live(b))
+            foreach (var b in Active())
+                if (b.awoken && !b.started && Live(b))
                 {
                     b.started = true;
                     Send(b, "Start");
                 }
-            foreach (var b in Running())
+            foreach (var b in Active())
                 if (b.started && Live(b))
                     Send(b, "Update");
             foreach (var t in tasks.ToArray())
@@ -86,8 +86,8 @@ namespace UnityEngine
             }
         }
 
-        static MonoBehaviour[] Running() =>
-            objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<MonoBehaviour>().Where(b => b.awoken).ToArray();
+        static MonoBehaviour[] Active() =>
+            objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<MonoBehaviour>().ToArray();
 
         static bool Live(MonoBehaviour b) => !b.destroyed && b.enabled && b.gameObject.activeInHierarchy;
 
@@ -124,7 +124,7 @@ namespace UnityEngine
         {
             if (loading)
                 return;
-            foreach (var b in objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<MonoBehaviour>().ToArray())
+            foreach (var b in Active())
                 if (!b.awoken && !b.destroyed)
                 {
                     b.awoken = true;
