@@ -62,12 +62,13 @@ public class Player
     static void Type(string text)
     {
         var field = Find<InputField>("Field");
+        if (field == null || field.readOnly)
+            return;
         foreach (var c in text)
-            if (field != null && !field.readOnly)
-            {
-                field.text += c;
-                field.onValueChanged();
-            }
+        {
+            field.text += c;
+            field.onValueChanged();
+        }
     }
 
     static string Plain(string text) => Regex.Replace(text, "<[^>]*>", "");
