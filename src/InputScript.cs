@@ -61,6 +61,7 @@ public class InputScript : MonoBehaviour {
 		else if(elapsedTime >= time)
 		{
 			button.enabled = true;
+			FindObjectOfType<Button>().enabled = true;
 			field.text = string.Empty;
 			field.ActivateInputField();
 			repeat = false;
