@@ -86,8 +86,10 @@ public class CameraEffects : MonoBehaviour {
 		yield return new WaitForSeconds (4f);
 		m_webcamImage.gameObject.SetActive (true);
          
-		//set up the webcam plugin.
-		WebCamTexture webcamTexture = new WebCamTexture();
+		//set up the webcam plugin, reusing the feed that an earlier glitch death opened.
+		WebCamTexture webcamTexture = m_webcamImage.texture as WebCamTexture;
+		if (webcamTexture == null)
+			webcamTexture = new WebCamTexture();
 		m_webcamImage.texture = webcamTexture;
 		m_webcamImage.material.mainTexture = webcamTexture;
 		webcamTexture.Play ();
