@@ -114,11 +114,13 @@ public class GameScript : MonoBehaviour {
 	{
 		m_audioSource.PlayOneShot(m_messageNotifSFX);
 		// With a zero start delay the first tick fires at once. The bar drops to 29/30 straight
-		// away, and the 30th tick, about 29 s in, ends the round.
+		// away, and the 30th tick, about 29 s in, ends the round. Only the mails, rounds 0 to 19,
+		// run the bar: the tutorial's round -1 and the ending's round 20 have none to run out.
 		m_timeLimit = 30.0f;
 		m_elapsedTime = 0.0f;
 		ResetSignal();
-		InvokeRepeating("UpdateSignal", 0.0f, 1.0f);
+		if(level >= 0 && level < 20)
+			InvokeRepeating("UpdateSignal", 0.0f, 1.0f);
 		// Each round builds its choices into a fresh list, so no entry carries over from the
 		// previous message.
 		list.Clear();

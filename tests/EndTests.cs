@@ -41,6 +41,9 @@ public class EndTests
             play.Until(() => Play.Text("SenderMessage") == message);
             play.Run("wait 0.1");
         }
+        // A slow reader: the ending has no signal bar to run out and replay it.
+        play.Run("wait 30");
+        Assert.Equal("theres no escape from closed doors", Play.Text("SenderMessage"));
         Assert.Equal("CLICK TO CONTINUE", Play.Find<InputField>().text);
         Assert.Equal("DoRis", Play.Text("SenderName"));
         Assert.Contains("* triggered GlitchDeath", play.Run("click"));

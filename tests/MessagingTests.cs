@@ -28,6 +28,8 @@ public class MessagingTests
         play.Run("type " + play.Code(1), "enter");
         play.Typed();
         Assert.Equal("Correct. You've done your job.", Play.Text("SenderMessage"));
+        // A slow reader: the practice round has no signal bar to run out.
+        play.Run("wait 30");
         for (var step = 7; step <= 10; step++)
             play.Next();
         Assert.Equal(0, Play.Find<GameScript>().round);
