@@ -55,14 +55,13 @@ public class EndingScript : MonoBehaviour
         // Cleared before the half-second wait, so a click during the pause is also ignored.
         bDoneMessaging = false;
         yield return new WaitForSeconds(.5f);
-        string actualText = p_messageText;
         // A 20-character message takes about 0.5 + 20 × 0.035 = 1.2 seconds, with one blip per
         // character.
-        for (int i = 0; i < actualText.Length; i++)
+        for (int i = 0; i < p_messageText.Length; i++)
         {
             m_audioSource.PlayOneShot(m_textBlipSFX);
 
-            p_textToAlter.text += actualText[i];
+            p_textToAlter.text += p_messageText[i];
             yield return new WaitForSeconds(.035f);
         }
         bDoneMessaging = true;

@@ -59,13 +59,12 @@ public class GameScript : MonoBehaviour {
 		p_textToAlter.text = string.Empty;
 		bDoneMessaging = false;
 		yield return new WaitForSeconds(0.5f);
-		string actualText = p_messageText;
-		for(int i = 0; i < actualText.Length; i++)
+		for(int i = 0; i < p_messageText.Length; i++)
 		{
 			// Blips play at quarter volume. Full volume is restored only after the last character.
 			m_audioSource.volume = 0.25f;
 			m_audioSource.PlayOneShot(m_textBlipSFX);
-			p_textToAlter.text += actualText[i];
+			p_textToAlter.text += p_messageText[i];
 			yield return new WaitForSeconds(0.035f);
 		}
 		m_audioSource.volume = 1.0f;
