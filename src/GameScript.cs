@@ -436,8 +436,7 @@ public class GameScript : MonoBehaviour {
 	/// </summary>
 	void EndGame()
 	{
-		var pointsCounter = FindObjectOfType<PointSystem>();
-		var pts = pointsCounter.Points;
+		var pts = FindObjectOfType<PointSystem>().Points;
 		if(pts > 22)
 		{
 			FindObjectOfType<EndingScript>().ending = 2;

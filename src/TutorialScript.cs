@@ -129,9 +129,7 @@ public class TutorialScript : MonoBehaviour
             case 6:
                 text.readOnly = true;
                 text.text = "Click to CONTINUE";
-                float temppoints = FindObjectOfType<PointSystem>().Points;
-                
-                if (temppoints > 0)
+                if (FindObjectOfType<PointSystem>().Points > 0)
                 {
                     StartCoroutine(textShowCoroutine(SenderMessage, "Correct. You've done your job."));
                 }
