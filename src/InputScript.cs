@@ -77,7 +77,7 @@ public class InputScript : MonoBehaviour {
 		{
 			return;
 		}
-		bool first = true;
+		bool wrongCode = true;
 		elapsedTime = 0;
 		for (int x = 0; x < Choices.Length; x++)
 		{
@@ -86,12 +86,12 @@ public class InputScript : MonoBehaviour {
 			if(Choices.ChoiceList[x].ChoiceCode == field.text.ToUpper())
 			{
 				FindObjectOfType<PointSystem>().AddPoints(Choices.ChoiceList[x].ChoicePoints);
-				first = false;
+				wrongCode = false;
 				script.NextRound();
 				break;
 			}
 		}
-		if (first)
+		if (wrongCode)
 		{
 			CameraEffects.Instance.TriggerGlitch();
 		}
@@ -103,7 +103,7 @@ public class InputScript : MonoBehaviour {
 		field.text = string.Empty;
 		// A wrong code sets repeat. Update then shows ERROR and locks input until 2 s after the
 		// elapsedTime reset above, and Enter is ignored meanwhile.
-		repeat = first;
+		repeat = wrongCode;
 		field.ActivateInputField();
 	}
 }
