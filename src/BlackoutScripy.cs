@@ -4,9 +4,6 @@ using UnityEngine;
 
 public class BlackoutScripy : MonoBehaviour {
 
-	public BlackoutScripy() {
-	}
-
 	/// <summary>
 	/// Shut off.
 	/// </summary>
